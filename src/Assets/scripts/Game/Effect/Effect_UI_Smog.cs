@@ -1,0 +1,4 @@
+public class Effect_UI_Smog : Effect
+{
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class MusicInfo
+{
+    public SoundId id;
+    public string clipName;
+    public AudioClip clip;
+    public bool loop;
+}

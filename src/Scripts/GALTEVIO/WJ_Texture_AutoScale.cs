@@ -1,0 +1,69 @@
+using UnityEngine;
+
+public class WJ_Texture_AutoScale : MonoBehaviour
+{
+	private const float DEFAULTSCREENRATE = 1.5f;
+
+	private UITexture mTex;
+	
+	public int border = 2;
+
+
+
+	void Awake()
+	{
+		mTex = gameObject.GetComponent<UITexture>();
+
+		if (mTex == null)
+		{
+			Debug.LogError("Error : mTex == null ! | Obj.name : " + this.name);
+			return ;
+		}
+
+		AutoScale();
+	}
+
+	public void AutoScale()
+	{
+		// scale
+		int tempWidth = 0;
+		int tempHeight = 0;
+
+		if (Screen.width >= Screen.height)
+		{
+			float screenRate = Screen.width * 1f / Screen.height;
+
+			if (screenRate <= DEFAULTSCREENRATE)
+			{
+				tempWidth = 960;
+				tempHeight = (int)(960f / screenRate);
+			}
+			else
+			{
+				tempWidth = (int)(640f * screenRate);
+				tempHeight = 640;
+			}
+		}
+		else
+		{
+			float screenRate = Screen.height * 1f / Screen.width;
+
+			if (screenRate > DEFAULTSCREENRATE)
+			{
+				tempWidth = 640;
+				tempHeight = (int)(640f * screenRate);
+			}
+			else
+			{
+				tempWidth = (int)(960f / screenRate);
+				tempHeight = 960;
+			}
+		}
+
+		if (mTex != null)
+		{
+			mTex.width = tempWidth + border * 2;
+			mTex.height = tempHeight + border * 2;
+		}
+	}
+}
