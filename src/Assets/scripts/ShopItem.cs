@@ -7,6 +7,11 @@ public enum ShopMode
     IOSUp,
     Customize,
     IOSBuy,
+    Watering,
+    Seed,
+    Pot,
+    Ferts,
+    Vinly,
 }
 
 public class ShopItem : MonoBehaviour
@@ -59,9 +64,9 @@ public class ShopItem : MonoBehaviour
         JsonData jdItem = JsonMapper.ToObject<JsonData>(data);
 
         //设置名称
-        label_Name.text = WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == SystemLanguage.ChineseSimplified ? (string)jdItem["name_ch"] : (string)jdItem["name_en"];
+        label_Name.text = WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJSystem.Language.Chinese ? (string)jdItem["name_ch"] : (string)jdItem["name_en"];
         //设置功能信息
-        label_Des.text = WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == SystemLanguage.ChineseSimplified ? (string)jdItem["des_ch"] : (string)jdItem["des_en"];
+        label_Des.text = WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJSystem.Language.Chinese ? (string)jdItem["des_ch"] : (string)jdItem["des_en"];
         
         //设置价格
         price = ((int)jdItem["price"]).ToString() + " CASH";

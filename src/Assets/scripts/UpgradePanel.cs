@@ -96,7 +96,7 @@ public class UpgradePanel : MonoBehaviour
             string data = Config.GetString(id);
             JsonData jdItem = JsonMapper.ToObject<JsonData>(data);
             
-            label_Upgrade.text = WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == SystemLanguage.ChineseSimplified ? (string)jdItem["des_ch"] : (string)jdItem["des_en"];
+            label_Upgrade.text = WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJSystem.Language.Chinese ? (string)jdItem["des_ch"] : (string)jdItem["des_en"];
             yield return new WaitForSeconds(duration_ShowUpgradeInfo + 0.05F);
             
         }

@@ -1348,11 +1348,11 @@ public class Managers : MonoBehaviour
             tempVisitInfo.propUnlockLevel = (int)tempJdItem["propUnlockLevel"];
             tempVisitInfo.propId = (string)tempJdItem["propId"];
 
-            tempVisitInfo.name = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)Language.ChineseSimplified ? (string)tempJdItem["name_ch"] : (string)tempJdItem["name_en"];
-            tempVisitInfo.dialog_0 = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)Language.ChineseSimplified ? (string)tempJdItem["dialog_0_ch"] : (string)tempJdItem["dialog_0_en"];
-            tempVisitInfo.dialog_1 = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)Language.ChineseSimplified ? (string)tempJdItem["dialog_1_ch"] : (string)tempJdItem["dialog_1_en"];
-            tempVisitInfo.dialog_2 = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)Language.ChineseSimplified ? (string)tempJdItem["dialog_2_ch"] : (string)tempJdItem["dialog_2_en"];
-            tempVisitInfo.dialog_3 = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)Language.ChineseSimplified ? (string)tempJdItem["dialog_3_ch"] : (string)tempJdItem["dialog_3_en"];
+            tempVisitInfo.name = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)WJSystem.Language.Chinese ? (string)tempJdItem["name_ch"] : (string)tempJdItem["name_en"];
+            tempVisitInfo.dialog_0 = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)WJSystem.Language.Chinese ? (string)tempJdItem["dialog_0_ch"] : (string)tempJdItem["dialog_0_en"];
+            tempVisitInfo.dialog_1 = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)WJSystem.Language.Chinese ? (string)tempJdItem["dialog_1_ch"] : (string)tempJdItem["dialog_1_en"];
+            tempVisitInfo.dialog_2 = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)WJSystem.Language.Chinese ? (string)tempJdItem["dialog_2_ch"] : (string)tempJdItem["dialog_2_en"];
+            tempVisitInfo.dialog_3 = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)WJSystem.Language.Chinese ? (string)tempJdItem["dialog_3_ch"] : (string)tempJdItem["dialog_3_en"];
 
             if (tempVisitInfo.mVisitHumanType == VisitHumanType.Robber)
             {
@@ -3798,7 +3798,7 @@ public class Managers : MonoBehaviour
             tempJdItem = JsonMapper.ToObject<JsonData>(tempData);
             mTaskInfo0.id = task0;
             mTaskInfo0.isCheck = (int)tempJdItem["isCheck"] == 1 ? true : false;
-            mTaskInfo0.des = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)Language.ChineseSimplified ? (string)tempJdItem["des_ch"] : (string)tempJdItem["des_en"];
+            mTaskInfo0.des = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)WJSystem.Language.Chinese ? (string)tempJdItem["des_ch"] : (string)tempJdItem["des_en"];
             mTaskInfo0.openId = (string)tempJdItem["openId"];
             mTaskInfo0.propId = (string)tempJdItem["propId"];
             mTaskInfo0.exp = tempJdItem["exp"].ToString();
@@ -3828,7 +3828,7 @@ public class Managers : MonoBehaviour
             tempJdItem = JsonMapper.ToObject<JsonData>(tempData);
             mTaskInfo1.id = task1;
             mTaskInfo1.isCheck = (int)tempJdItem["isCheck"] == 1 ? true : false;
-            mTaskInfo1.des = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)Language.ChineseSimplified ? (string)tempJdItem["des_ch"] : (string)tempJdItem["des_en"];
+            mTaskInfo1.des = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)WJSystem.Language.Chinese ? (string)tempJdItem["des_ch"] : (string)tempJdItem["des_en"];
             mTaskInfo1.openId = (string)tempJdItem["openId"];
             mTaskInfo1.propId = (string)tempJdItem["propId"];
             mTaskInfo1.exp = tempJdItem["exp"].ToString();
@@ -4114,7 +4114,7 @@ public class Managers : MonoBehaviour
                 tempJdItem = JsonMapper.ToObject<JsonData>(tempData);
                 curTaskInfo.id = curTaskInfo.openId;
                 curTaskInfo.isCheck = (int)tempJdItem["isCheck"] == 1 ? true : false;
-                curTaskInfo.des = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)Language.ChineseSimplified ? (string)tempJdItem["des_ch"] : (string)tempJdItem["des_en"];
+                curTaskInfo.des = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)WJSystem.Language.Chinese ? (string)tempJdItem["des_ch"] : (string)tempJdItem["des_en"];
                 curTaskInfo.openId = (string)tempJdItem["openId"];
                 curTaskInfo.propId = (string)tempJdItem["propId"];
                 curTaskInfo.exp = tempJdItem["exp"].ToString();

@@ -229,7 +229,7 @@ public class SellPanel : MonoBehaviour
 
                 data = Config.GetString(mVisitInfo.propId);
                 tempJdItem = JsonMapper.ToObject<JsonData>(data);
-                propName = (WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJLanguageType.Chinese) ? (string)tempJdItem["name_ch"] : (string)tempJdItem["name_en"];
+                propName = (WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJSystem.Language.Chinese) ? (string)tempJdItem["name_ch"] : (string)tempJdItem["name_en"];
                 propPrice0 = tempJdItem["price0"].ToString();
                 propPrice1 = tempJdItem["price1"].ToString();
                 curPropPrice = propPrice0;
@@ -777,7 +777,7 @@ public class SellPanel : MonoBehaviour
         price_Dance = tempJdItem["price"].ToString();
         label_Pay_Dance.text = "Tap\nto tip\n" + price_Dance + " cash";
 
-        string _name = (WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJLanguageType.Chinese) ? (string)tempJdItem["name_ch"] : (string)tempJdItem["name_en"];
+        string _name = (WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJSystem.Language.Chinese) ? (string)tempJdItem["name_ch"] : (string)tempJdItem["name_en"];
         label_Info_Dance.text = "Raise\nhorey meter\nto make\n" + _name + "\nstrip and\nget extra xp";
 
         icon_Body_Progress.fillAmount = (iconIndex_Dance - 1) * 1.0f / maxTimes_Dance;
@@ -785,7 +785,7 @@ public class SellPanel : MonoBehaviour
         icon_Body.MakePixelPerfect();
        
 
-        des_Dance = (WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJLanguageType.Chinese) ? (string)tempJdItem["des_ch"] : (string)tempJdItem["des_en"];
+        des_Dance = (WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJSystem.Language.Chinese) ? (string)tempJdItem["des_ch"] : (string)tempJdItem["des_en"];
 		
         mWJDialog_Dance.SetDialog(des_Dance);
 

@@ -1,0 +1,11 @@
+// The start: plays Unity's part (DESIGN.md "The host"). Builds scene First, runs the frame loop and reads typed commands.
+using System;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        Scenes.Start();
+        Commands.Run(Console.In, Console.Out);
+    }
+}

@@ -1,0 +1,125 @@
+// The two scenes, built as Unity would load them from the scene files: the objects, their components and the inspector values.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class Scenes
+{
+    // the files FileDataInit reads: "<file>,<keyField>"
+    public static readonly string[] txtNames = new string[] { };
+
+    // a fresh start: the engine emptied, the loader scene built
+    public static void Start()
+    {
+        Engine.Reset();
+        ObjectManagers.Clear();
+        Application.levelBuilder = Build;
+        Build("First");
+    }
+
+    public static void Build(string name)
+    {
+        Engine.BeginScene();
+        if (name == "First")
+        {
+            BuildFirst();
+        }
+        else
+        {
+            BuildMain();
+        }
+        Engine.EndScene();
+    }
+
+    private static T Add<T>(string name, Transform parent, Vector3 pos) where T : Component
+    {
+        GameObject obj = new GameObject(name);
+        if (parent != null)
+        {
+            obj.transform.parent = parent;
+        }
+        obj.transform.localPosition = pos;
+        return typeof(T) == typeof(Transform) ? (T)(Component)obj.transform : obj.AddComponent<T>();
+    }
+
+    private static BoxCollider AddCollider(string name, Transform parent, Vector3 pos, Vector3 size, string tag)
+    {
+        BoxCollider box = Add<BoxCollider>(name, parent, pos);
+        box.size = size;
+        box.gameObject.tag = tag;
+        return box;
+    }
+
+    private static void BuildFirst()
+    {
+        WJManagers wj = Add<WJManagers>("WJManagers", null, Vector3.zero);
+        wj.maxPlayerLevel = 20;
+        wj.maxTipsPlayerLevel = 5;
+        wj.attackModeMaxCount = 3;
+        wj.modeCount_One = 2;
+        wj.modeCount_Two = 4;
+        wj.modeCount_Three = 3;
+        wj.modeCount_Four = 2;
+        wj.modeCount_Five = 4;
+        wj.modeCount_Six = 2;
+        wj.moneyItemCount = 3;
+        wj.potTotalCount = 12;
+        wj.attackHumanTotalCount = 3;
+        wj.visitMaxIndex = 6;
+        wj.normalVisitMaxIndex = 2;
+        wj.specialVisitMaxIndex = 2;
+        wj.sellMaxIndex = 0;
+        wj.sellTypeMaxIndex = 3;
+        wj.checkURL = ReceiptServer.Url("check");
+        wj.iosVerificationURL = ReceiptServer.Url("verify");
+        wj.iosVerificationURL_Test = ReceiptServer.Url("verifyTest");
+        wj.allAnimClipInfoList = new List<AnimClipInfo>();
+        foreach (ClipName clip in Enum.GetValues(typeof(ClipName)))
+        {
+            wj.allAnimClipInfoList.Add(new AnimClipInfo { clipName = clip, duration = 1f });
+        }
+
+        Add<FileDataInit>("FileDataInit", null, Vector3.zero).txtNames = txtNames;
+        Add<ObjectPools>("ObjectPools", null, Vector3.zero);
+        WJMusics musics = Add<WJMusics>("WJMusics", null, Vector3.zero);
+        musics.endSoundIndex = 43;
+        musics.mainSource = Add<AudioSource>("mainSource", musics.transform, Vector3.zero);
+        musics.mWJSource = Add<WJSource>("WJSource", musics.transform, Vector3.zero);
+        musics.mWJSource.audioSource = musics.mWJSource.gameObject.AddComponent<AudioSource>();
+        musics.mWJSource.gameObject.SetActive(false);
+        Add<First>("First", null, Vector3.zero);
+    }
+
+    private static void BuildMain()
+    {
+        Camera camera = Add<Camera>("Camera", null, Vector3.zero);
+        camera.orthographicSize = 480f;
+        Transform uiRoot = Add<UIRoot>("UI Root", null, Vector3.zero).transform;
+        uiRoot.gameObject.AddComponent<ScreenAutoScale>();
+
+        Managers managers = Add<Managers>("Managers", uiRoot, Vector3.zero);
+        managers.mainCamera = camera;
+        managers.uiCamera = camera;
+        managers.panel_BG = AddCollider("panel_BG", uiRoot, new Vector3(0, 0, 10f), new Vector3(2000f, 960f, 0), "Drag").transform;
+        managers.panel_Front = Add<Transform>("panel_Front", uiRoot, Vector3.zero);
+        managers.leftPoint = Add<Transform>("leftPoint", managers.panel_Front, new Vector3(-600f, 0, 0));
+        managers.rightPoint = Add<Transform>("rightPoint", managers.panel_Front, new Vector3(600f, 0, 0));
+        managers.deskTrans = AddCollider("Desk", managers.panel_Front, new Vector3(0, -300f, 0), new Vector3(200f, 100f, 0), "Desk").transform;
+        managers.obj_Wupin_02 = Add<Transform>("obj_Wupin_02", managers.panel_Front, new Vector3(300f, -300f, 0)).gameObject;
+        AddCollider("SafeBox", managers.obj_Wupin_02.transform, new Vector3(0, 0, -1f), new Vector3(150f, 150f, 0), "Untagged");
+        managers.obj_Wupin_05 = Add<Transform>("obj_Wupin_05", managers.panel_Front, new Vector3(-300f, -300f, 0)).gameObject;
+        AddCollider("Computer", managers.obj_Wupin_05.transform, new Vector3(0, 0, -1f), new Vector3(150f, 150f, 0), "Untagged");
+        managers.visitItemPointArray = new Transform[]
+        {
+            Add<Transform>("visitItemPoint_0", managers.transform, new Vector3(0, -100f, 0)),
+            Add<Transform>("visitItemPoint_1", managers.transform, new Vector3(0, -200f, 0)),
+        };
+        managers.delayFrameCount = 10;
+        foreach (string name in new string[] { "taskPanel", "setPanel", "panel_BuyMoney", "panel_Middle_Note", "obj_Warning", "anim_Wupin_03" })
+        {
+            GameObject panel = Add<Transform>(name, uiRoot, Vector3.zero).gameObject;
+            typeof(Managers).GetField(name).SetValue(managers, panel);
+            panel.SetActive(false);
+        }
+    }
+}
