@@ -6,7 +6,7 @@ using UnityEngine;
 public static class Scenes
 {
     // the files FileDataInit reads: "<file>,<keyField>"
-    public static readonly string[] txtNames = new string[] { };
+    public static readonly string[] txtNames = new string[] { "sounds,id", "shop,id", "visit,id", "sell,id", "exp,id", "props,id", "tasks,id", "texts,id" };
 
     // a fresh start: the engine emptied, the loader scene built
     public static void Start()
@@ -68,7 +68,7 @@ public static class Scenes
         wj.visitMaxIndex = 6;
         wj.normalVisitMaxIndex = 2;
         wj.specialVisitMaxIndex = 2;
-        wj.sellMaxIndex = 0;
+        wj.sellMaxIndex = 10;
         wj.sellTypeMaxIndex = 3;
         wj.checkURL = ReceiptServer.Url("check");
         wj.iosVerificationURL = ReceiptServer.Url("verify");
@@ -115,11 +115,93 @@ public static class Scenes
             Add<Transform>("visitItemPoint_1", managers.transform, new Vector3(0, -200f, 0)),
         };
         managers.delayFrameCount = 10;
+        managers.tempEffect_Vinly_Select = None<Effect_Vinly_Select>();
+        managers.mSellPanel = BuildSellPanel(uiRoot);
+        managers.mUpgradePanel = BuildUpgradePanel(uiRoot);
+        managers.mStoryPanel = BuildStoryPanel(uiRoot);
+        managers.mComicsPanel = Add<ComicsPanel>("ComicsPanel", uiRoot, Vector3.zero);
+        managers.mComicsPanel.gameObject.SetActive(false);
         foreach (string name in new string[] { "taskPanel", "setPanel", "panel_BuyMoney", "panel_Middle_Note", "obj_Warning", "anim_Wupin_03" })
         {
             GameObject panel = Add<Transform>(name, uiRoot, Vector3.zero).gameObject;
             typeof(Managers).GetField(name).SetValue(managers, panel);
             panel.SetActive(false);
         }
+    }
+
+    // a reference left empty (None) in the scene file
+    private static T None<T>() where T : Component
+    {
+        T missing = Add<T>("None", null, Vector3.zero);
+        missing.gameObject.SetActive(false);
+        UnityEngine.Object.Destroy(missing.gameObject);
+        return missing;
+    }
+
+    private static SellPanel BuildSellPanel(Transform uiRoot)
+    {
+        SellPanel panel = Add<SellPanel>("SellPanel", uiRoot, Vector3.zero);
+        panel.button_BuyProp = AddCollider("button_BuyProp", panel.transform, Vector3.zero, new Vector3(100f, 50f, 0), "Untagged").gameObject;
+        panel.gameObject.SetActive(false);
+        return panel;
+    }
+
+    private static UpgradePanel BuildUpgradePanel(Transform uiRoot)
+    {
+        UpgradePanel panel = Add<UpgradePanel>("UpgradePanel", uiRoot, Vector3.zero);
+        panel.mWJTweenColor_Title = Add<UISprite>("title", panel.transform, Vector3.zero).gameObject.AddComponent<WJTweenColor>();
+        panel.label_Upgrade = Add<UILabel>("label_Upgrade", panel.transform, Vector3.zero);
+        panel.mWJTweenColor_Label_Upgrade = panel.label_Upgrade.gameObject.AddComponent<WJTweenColor>();
+        panel.mWJTweenColor_Label_Upgrade.type = WJTweenColor.Type.Label;
+        panel.icon_Upgrade = Add<UISprite>("icon_Upgrade", panel.transform, Vector3.zero);
+        panel.mWJTweenColor_Icon_Upgrade = panel.icon_Upgrade.gameObject.AddComponent<WJTweenColor>();
+        panel.gameObject.SetActive(false);
+        return panel;
+    }
+
+    // three parts of text, then the stage with its frames, two texts, the background moving off and the camera zooming
+    private static StoryPanel BuildStoryPanel(Transform uiRoot)
+    {
+        StoryPanel panel = Add<StoryPanel>("StoryPanel", uiRoot, Vector3.zero);
+        panel.mAnimItemList_Part1 = new List<AnimItem> { StoryText("label_Part1", panel.transform) };
+        panel.mAnimItemList_Part2 = new List<AnimItem> { StoryText("label_Part2", panel.transform) };
+        panel.mAnimItemList_Part3 = new List<AnimItem> { StoryText("label_Part3", panel.transform) };
+        panel.mAnimItem_Part4_Text_0 = StoryText("label_Part4_0", panel.transform);
+        panel.mAnimItem_Part4_Text_1 = StoryText("label_Part4_1", panel.transform);
+        AfterAnimItem after = panel.mAnimItem_Part4_Text_1.gameObject.AddComponent<AfterAnimItem>();
+        after.mWJTweener = panel.mAnimItem_Part4_Text_1.gameObject.AddComponent<WJTweenScale>();
+        after.mWJTweener.fromValue = Vector3.one;
+        after.mWJTweener.toValue = new Vector3(1.2f, 1.2f, 1f);
+        panel.obj_BG_Part4 = Add<Transform>("obj_BG_Part4", panel.transform, Vector3.zero).gameObject;
+        panel.mAnimItem_Part4_BG_1 = StoryBackground("BG_1", panel.obj_BG_Part4.transform, -320f);
+        panel.mAnimItem_Part4_BG_2 = StoryBackground("BG_2", panel.obj_BG_Part4.transform, 320f);
+        panel.mStoryAnim_Part4 = Add<StoryAnim>("mStoryAnim_Part4", panel.obj_BG_Part4.transform, Vector3.zero);
+        panel.mStoryAnim_Part4.name_0 = "Stage_0";
+        panel.mStoryAnim_Part4.name_1 = "Stage_1";
+        panel.mStoryAnim_Part4.playTimeList = new List<float> { 0.3f, 0.3f };
+        panel.mWJTweenCameraOrthographicSize_Part4 = Add<WJTweenCameraOrthographicSize>("storyCamera", panel.transform, Vector3.zero);
+        panel.obj_BG_Part4.SetActive(false);
+        panel.gameObject.SetActive(false);
+        return panel;
+    }
+
+    private static AnimItem StoryText(string name, Transform parent)
+    {
+        AnimItem item = Add<AnimItem>(name, parent, Vector3.zero);
+        item.gameObject.AddComponent<UILabel>().text = name;
+        item.gameObject.AddComponent<WJTweenColor>().type = WJTweenColor.Type.Label;
+        item.mAnimActionType = AnimActionType.Alpha;
+        return item;
+    }
+
+    private static AnimItem StoryBackground(string name, Transform parent, float x)
+    {
+        AnimItem item = Add<AnimItem>(name, parent, new Vector3(x, 0, 0));
+        item.gameObject.AddComponent<UISprite>().spriteName = "Story_" + name;
+        WJTweenPosition tween = item.gameObject.AddComponent<WJTweenPosition>();
+        tween.fromValue = new Vector3(x, 0, 0);
+        tween.toValue = new Vector3(x * 3f, 0, 0);
+        item.mAnimActionType = AnimActionType.Position;
+        return item;
     }
 }
