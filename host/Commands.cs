@@ -80,10 +80,18 @@ public static class Commands
                 if (info.Name == method && parameters.Length == (arg == null ? 0 : 1))
                 {
                     object[] values = arg == null ? new object[0] : new object[] { Convert(arg, parameters[0].ParameterType) };
-                    object result = info.Invoke(component, values);
-                    if (result is System.Collections.IEnumerator)
+                    try
                     {
-                        ((MonoBehaviour)component).StartCoroutine((System.Collections.IEnumerator)result);
+                        object result = info.Invoke(component, values);
+                        if (result is System.Collections.IEnumerator)
+                        {
+                            ((MonoBehaviour)component).StartCoroutine((System.Collections.IEnumerator)result);
+                        }
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        // as Unity: the error is logged and play goes on
+                        Debug.LogError(e.InnerException);
                     }
                     Engine.Frame();
                     return;
@@ -146,6 +154,11 @@ public static class Commands
             if (sprite != null && sprite.spriteName.Length > 0)
             {
                 sb.Append(" [").Append(sprite.spriteName).Append(']');
+            }
+            UITexture texture = obj.GetComponent<UITexture>();
+            if (texture != null && texture.mainTexture != null)
+            {
+                sb.Append(" [").Append(texture.mainTexture.name).Append(']');
             }
             sb.AppendLine();
         }

@@ -14,6 +14,7 @@ public static class Scenes
         Engine.Reset();
         ObjectManagers.Clear();
         Application.levelBuilder = Build;
+        Resources.prefabBuilder = Prefabs.Build;
         Build("First");
     }
 
@@ -83,10 +84,12 @@ public static class Scenes
         Add<ObjectPools>("ObjectPools", null, Vector3.zero);
         WJMusics musics = Add<WJMusics>("WJMusics", null, Vector3.zero);
         musics.endSoundIndex = 43;
+        musics.volume = 1f;
         musics.mainSource = Add<AudioSource>("mainSource", musics.transform, Vector3.zero);
         musics.mWJSource = Add<WJSource>("WJSource", musics.transform, Vector3.zero);
         musics.mWJSource.audioSource = musics.mWJSource.gameObject.AddComponent<AudioSource>();
         musics.mWJSource.gameObject.SetActive(false);
+        Add<WJBilling>("WJBilling", null, Vector3.zero);
         Add<First>("First", null, Vector3.zero);
     }
 
@@ -102,12 +105,17 @@ public static class Scenes
         managers.uiCamera = camera;
         managers.panel_BG = AddCollider("panel_BG", uiRoot, new Vector3(0, 0, 10f), new Vector3(2000f, 960f, 0), "Drag").transform;
         managers.panel_Front = Add<Transform>("panel_Front", uiRoot, Vector3.zero);
+        managers.mWJTweenPosition_Panel_BG = managers.panel_BG.gameObject.AddComponent<WJTweenPosition>();
+        managers.mWJTweenPosition_Panel_Front = managers.panel_Front.gameObject.AddComponent<WJTweenPosition>();
         managers.leftPoint = Add<Transform>("leftPoint", managers.panel_Front, new Vector3(-600f, 0, 0));
         managers.rightPoint = Add<Transform>("rightPoint", managers.panel_Front, new Vector3(600f, 0, 0));
-        managers.deskTrans = AddCollider("Desk", managers.panel_Front, new Vector3(0, -300f, 0), new Vector3(200f, 100f, 0), "Desk").transform;
-        managers.obj_Wupin_02 = Add<Transform>("obj_Wupin_02", managers.panel_Front, new Vector3(300f, -300f, 0)).gameObject;
+        // where the visitors walk in, beside rightPoint (Managers places it)
+        managers.rightSidePoint = Add<Transform>("rightSidePoint", managers.panel_Front, Vector3.zero);
+        // the desk, the safe and the computer in the first view (panel_Front starts at x 1240)
+        managers.deskTrans = AddCollider("Desk", managers.panel_Front, new Vector3(-1000f, -300f, 0), new Vector3(200f, 100f, 0), "Desk").transform;
+        managers.obj_Wupin_02 = Add<Transform>("obj_Wupin_02", managers.panel_Front, new Vector3(-700f, -300f, 0)).gameObject;
         AddCollider("SafeBox", managers.obj_Wupin_02.transform, new Vector3(0, 0, -1f), new Vector3(150f, 150f, 0), "Untagged");
-        managers.obj_Wupin_05 = Add<Transform>("obj_Wupin_05", managers.panel_Front, new Vector3(-300f, -300f, 0)).gameObject;
+        managers.obj_Wupin_05 = Add<Transform>("obj_Wupin_05", managers.panel_Front, new Vector3(-1300f, -300f, 0)).gameObject;
         AddCollider("Computer", managers.obj_Wupin_05.transform, new Vector3(0, 0, -1f), new Vector3(150f, 150f, 0), "Untagged");
         managers.visitItemPointArray = new Transform[]
         {
@@ -121,12 +129,30 @@ public static class Scenes
         managers.mStoryPanel = BuildStoryPanel(uiRoot);
         managers.mComicsPanel = Add<ComicsPanel>("ComicsPanel", uiRoot, Vector3.zero);
         managers.mComicsPanel.gameObject.SetActive(false);
-        foreach (string name in new string[] { "taskPanel", "setPanel", "panel_BuyMoney", "panel_Middle_Note", "obj_Warning", "anim_Wupin_03" })
+        foreach (string name in new string[] { "taskPanel", "setPanel", "panel_BuyMoney", "panel_Middle_Note", "obj_Warning", "anim_Wupin_03", "panel_One", "panel_Two", "panel_Three", "panel_Four", "panel_Five", "panel_Six", "panel_lock_Vinly" })
         {
             GameObject panel = Add<Transform>(name, uiRoot, Vector3.zero).gameObject;
             typeof(Managers).GetField(name).SetValue(managers, panel);
             panel.SetActive(false);
         }
+
+        // the language switch over the UI root, and labels that take their text from texts.json
+        WJLanguage language = Add<WJLanguage>("WJLanguage", uiRoot, Vector3.zero);
+        language.root = uiRoot.gameObject;
+        language.dontTouch = managers.dontTouch = Add<Transform>("dontTouch", managers.transform, Vector3.zero).gameObject;
+        TextLabel("label_Title_Shop", managers.transform, TextID.Title_Shop);
+        TextLabel("label_Title_Attack", managers.transform, TextID.Title_Attack);
+        TextLabel("label_Title", managers.taskPanel.transform, TextID.Title_Task);
+        TextLabel("label_Ok", managers.taskPanel.transform, TextID.Button_Ok);
+        TextLabel("label_Title", managers.setPanel.transform, TextID.Title_Set);
+        TextLabel("label_Sound", managers.setPanel.transform, TextID.Label_Sound);
+        TextLabel("label_Title", managers.panel_BuyMoney.transform, TextID.Title_BuyMoney);
+        TextLabel("label_Back", managers.panel_BuyMoney.transform, TextID.Button_Back);
+    }
+
+    private static void TextLabel(string name, Transform parent, TextID id)
+    {
+        Add<UILabel>(name, parent, Vector3.zero).gameObject.AddComponent<LanguageSetting>().textId = id;
     }
 
     // a reference left empty (None) in the scene file
@@ -141,9 +167,38 @@ public static class Scenes
     private static SellPanel BuildSellPanel(Transform uiRoot)
     {
         SellPanel panel = Add<SellPanel>("SellPanel", uiRoot, Vector3.zero);
-        panel.button_BuyProp = AddCollider("button_BuyProp", panel.transform, Vector3.zero, new Vector3(100f, 50f, 0), "Untagged").gameObject;
+        // each visitor's buttons inside its own panel; the dance panel and the alien's window start closed
+        Transform normal = SellParts(panel, panel.transform, "panel_Normal");
+        panel.button_BuyProp = AddCollider("button_BuyProp", normal, Vector3.zero, new Vector3(100f, 50f, 0), "Untagged").gameObject;
+        SellParts(panel, panel.button_BuyProp.transform, "icon_Prop", "label_Prop");
+        SellParts(panel, normal, "button_Sell", "button_Sell_Smoke_One", "button_Sell_Smoke_Two", "icon_Weed");
+        Transform robber = SellParts(panel, panel.transform, "panel_Robber");
+        SellParts(panel, robber, "button_Shoot");
+        SellParts(panel, SellParts(panel, robber, "button_Pay_Robber"), "label_Pay_Robber");
+        SellParts(panel, SellParts(panel, SellParts(panel, panel.transform, "panel_Police"), "button_Pay_Police"), "label_Pay_Police");
+        SellParts(panel, SellParts(panel, panel.transform, "panel_Alien"), "button_Pay_Alien");
+        Transform window = SellParts(panel, panel.transform, "alienWindow");
+        SellParts(panel, window, "label_CurLevel", "label_CurExp", "level_Progress", "label_BuyInfo_Alien");
+        window.gameObject.SetActive(false);
+        Transform dance = SellParts(panel, panel.transform, "panel_Dance");
+        SellParts(panel, dance, "icon_Body", "icon_Body_Progress", "label_Info_Dance", "mWJDialog_Dance");
+        SellParts(panel, SellParts(panel, dance, "button_PayMoney"), "label_Pay_Dance");
+        dance.gameObject.SetActive(false);
         panel.gameObject.SetActive(false);
         return panel;
+    }
+
+    // objects of the sell panel under parent, each set in the panel's field of its name; the last one returned
+    private static Transform SellParts(SellPanel panel, Transform parent, params string[] names)
+    {
+        Transform last = null;
+        foreach (string name in names)
+        {
+            System.Reflection.FieldInfo field = typeof(SellPanel).GetField(name);
+            last = Add<Transform>(name, parent, Vector3.zero);
+            field.SetValue(panel, field.FieldType == typeof(GameObject) ? (object)last.gameObject : last.gameObject.AddComponent(field.FieldType));
+        }
+        return last;
     }
 
     private static UpgradePanel BuildUpgradePanel(Transform uiRoot)
@@ -180,6 +235,18 @@ public static class Scenes
         panel.mStoryAnim_Part4.name_1 = "Stage_1";
         panel.mStoryAnim_Part4.playTimeList = new List<float> { 0.3f, 0.3f };
         panel.mWJTweenCameraOrthographicSize_Part4 = Add<WJTweenCameraOrthographicSize>("storyCamera", panel.transform, Vector3.zero);
+        // the stage's own camera, at size 1 (StoryPanel.Button_Ok puts it back there), zooming out
+        panel.mWJTweenCameraOrthographicSize_Part4.mCamera = panel.mWJTweenCameraOrthographicSize_Part4.gameObject.AddComponent<Camera>();
+        panel.mWJTweenCameraOrthographicSize_Part4.mCamera.orthographicSize = 1f;
+        panel.mWJTweenCameraOrthographicSize_Part4.fromSize = 1f;
+        panel.mWJTweenCameraOrthographicSize_Part4.toSize = 1.5f;
+        // the buttons start hidden: the story shows each in its turn
+        foreach (string name in new string[] { "button_SpeedUp", "button_Next", "button_Ok" })
+        {
+            GameObject button = Add<Transform>(name, panel.transform, Vector3.zero).gameObject;
+            typeof(StoryPanel).GetField(name).SetValue(panel, button);
+            button.SetActive(false);
+        }
         panel.obj_BG_Part4.SetActive(false);
         panel.gameObject.SetActive(false);
         return panel;
@@ -191,6 +258,7 @@ public static class Scenes
         item.gameObject.AddComponent<UILabel>().text = name;
         item.gameObject.AddComponent<WJTweenColor>().type = WJTweenColor.Type.Label;
         item.mAnimActionType = AnimActionType.Alpha;
+        item.gameObject.SetActive(false);
         return item;
     }
 

@@ -79,6 +79,9 @@ namespace UnityEngine
             return Engine.MakeTemplate(typeName, type);
         }
 
+        // The host registers what a prefab file holds beyond blank placeholders (shaped before it is filled).
+        public static Action<GameObject> prefabBuilder;
+
         public static void UnloadAsset(Object asset) { }
         public static void UnloadUnusedAssets() { }
 

@@ -28,6 +28,10 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            // the player quits: OnDisable to what is enabled, as Unity sends it
+            foreach (GameObject go in live.ToArray())
+                foreach (Component c in go.components.ToArray())
+                    if (c.onEnabled) { c.onEnabled = false; Send(c, "OnDisable"); }
             foreach (GameObject go in live)
             {
                 go.destroyed = true;
@@ -208,6 +212,7 @@ namespace UnityEngine
             {
                 var go = new GameObject(name);
                 if (script != null) go.AddComponent(script);
+                Resources.prefabBuilder?.Invoke(go);
                 Fill(go);
                 return go;
             }

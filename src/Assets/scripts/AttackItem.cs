@@ -49,14 +49,6 @@ public class AttackItem : MonoBehaviour
     public void CheckoutState()
     {
         string data = WJData.GetString(key, string.Empty);
-        if (data.Length == 0 || data.Equals("NONE"))
-        {
-            Debug.LogWarning("AttackItem.CheckoutState | Error : key = " + key + " has no data !");
-            attackState = 1;
-            RefreshState();
-            return;
-        }
-
         JsonData jdItem = JsonMapper.ToObject<JsonData>(data);
         iconName = (string)jdItem["icon"];
         hard = (int)jdItem["hard"];

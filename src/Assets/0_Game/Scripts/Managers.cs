@@ -840,7 +840,7 @@ public class Managers : MonoBehaviour
                             anim_Wupin_03.SetActive(true);
                         }
 
-                        Self.TaskTrace(TastType.Shoot, selectVinlyId);
+                        Self.TaskTrace(TastType.Use, selectVinlyId);
 
                         WJMusics.Self.Play(SoundId.sound_36);
 
@@ -2080,6 +2080,8 @@ public class Managers : MonoBehaviour
             curPlayerLevel = Mathf.Clamp(curPlayerLevel, 1, WJManagers.Self.maxPlayerLevel);
             WJData.SetInt("curPlayerLevel", curPlayerLevel);
             mUpgradePanel.Play();
+            curExp = "0";
+            upgradeExp = GetUpgradeExp(curPlayerLevel).ToString();
             RefreshData();
 
             mSellPanel.Button_Hide_Alien();
@@ -2105,7 +2107,8 @@ public class Managers : MonoBehaviour
 
     private bool CheckoutIsOutOfMaxCount(string id)
     {
-        tempCount = WJData.GetInt(id);
+        //Seed_001默认有1个
+        tempCount = id.Equals("Seed_001") ? WJData.GetInt("Seed_001", 1) : WJData.GetInt(id);
         if (tempCount >= WJManagers.Self.shopItemMaxCount)
         {
             tempCount = WJManagers.Self.shopItemMaxCount;
@@ -2572,6 +2575,7 @@ public class Managers : MonoBehaviour
     public void ReduceCurExp()
     {
         WJData.SetInt("curExp", 0);
+        curExp = "0";
     }
 
     private void BuyWater(string waterId)
