@@ -16,6 +16,7 @@ public static class Play
             File.Delete(path);
         }
         PlayerPrefs.path = path;
+        UnityEngine.Random.InitState(1);
         Scenes.Start();
         Engine.Run(3f);
     }
