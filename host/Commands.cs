@@ -72,30 +72,14 @@ public static class Commands
             output.WriteLine("no active object: " + target);
             return;
         }
-        foreach (Component component in obj.GetComponentsInChildren<Component>(true))
+        foreach (Component component in obj.GetComponents<Component>())
         {
-            foreach (MethodInfo info in component.gameObject != obj ? new MethodInfo[0] : component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            MethodInfo info = Engine.FindMethod(component.GetType(), method, arg == null ? 0 : 1);
+            if (info != null)
             {
-                ParameterInfo[] parameters = info.GetParameters();
-                if (info.Name == method && parameters.Length == (arg == null ? 0 : 1))
-                {
-                    object[] values = arg == null ? new object[0] : new object[] { Convert(arg, parameters[0].ParameterType) };
-                    try
-                    {
-                        object result = info.Invoke(component, values);
-                        if (result is System.Collections.IEnumerator)
-                        {
-                            ((MonoBehaviour)component).StartCoroutine((System.Collections.IEnumerator)result);
-                        }
-                    }
-                    catch (TargetInvocationException e)
-                    {
-                        // as Unity: the error is logged and play goes on
-                        Debug.LogError(e.InnerException);
-                    }
-                    Engine.Frame();
-                    return;
-                }
+                Engine.Send(component, method, arg == null ? new object[0] : new object[] { Convert(arg, info.GetParameters()[0].ParameterType) });
+                Engine.Frame();
+                return;
             }
         }
         output.WriteLine("no method " + method + " on " + target);

@@ -129,12 +129,7 @@ public static class Scenes
         managers.mStoryPanel = BuildStoryPanel(uiRoot);
         managers.mComicsPanel = Add<ComicsPanel>("ComicsPanel", uiRoot, Vector3.zero);
         managers.mComicsPanel.gameObject.SetActive(false);
-        foreach (string name in new string[] { "taskPanel", "setPanel", "panel_BuyMoney", "panel_Middle_Note", "obj_Warning", "anim_Wupin_03", "panel_One", "panel_Two", "panel_Three", "panel_Four", "panel_Five", "panel_Six", "panel_lock_Vinly" })
-        {
-            GameObject panel = Add<Transform>(name, uiRoot, Vector3.zero).gameObject;
-            typeof(Managers).GetField(name).SetValue(managers, panel);
-            panel.SetActive(false);
-        }
+        Hidden(managers, uiRoot, "taskPanel", "setPanel", "panel_BuyMoney", "panel_Middle_Note", "obj_Warning", "anim_Wupin_03", "panel_One", "panel_Two", "panel_Three", "panel_Four", "panel_Five", "panel_Six", "panel_lock_Vinly");
 
         // the language switch over the UI root, and labels that take their text from texts.json
         WJLanguage language = Add<WJLanguage>("WJLanguage", uiRoot, Vector3.zero);
@@ -168,37 +163,46 @@ public static class Scenes
     {
         SellPanel panel = Add<SellPanel>("SellPanel", uiRoot, Vector3.zero);
         // each visitor's buttons inside its own panel; the dance panel and the alien's window start closed
-        Transform normal = SellParts(panel, panel.transform, "panel_Normal");
+        Transform normal = Parts(panel, panel.transform, "panel_Normal");
         panel.button_BuyProp = AddCollider("button_BuyProp", normal, Vector3.zero, new Vector3(100f, 50f, 0), "Untagged").gameObject;
-        SellParts(panel, panel.button_BuyProp.transform, "icon_Prop", "label_Prop");
-        SellParts(panel, normal, "button_Sell", "button_Sell_Smoke_One", "button_Sell_Smoke_Two", "icon_Weed");
-        Transform robber = SellParts(panel, panel.transform, "panel_Robber");
-        SellParts(panel, robber, "button_Shoot");
-        SellParts(panel, SellParts(panel, robber, "button_Pay_Robber"), "label_Pay_Robber");
-        SellParts(panel, SellParts(panel, SellParts(panel, panel.transform, "panel_Police"), "button_Pay_Police"), "label_Pay_Police");
-        SellParts(panel, SellParts(panel, panel.transform, "panel_Alien"), "button_Pay_Alien");
-        Transform window = SellParts(panel, panel.transform, "alienWindow");
-        SellParts(panel, window, "label_CurLevel", "label_CurExp", "level_Progress", "label_BuyInfo_Alien");
+        Parts(panel, panel.button_BuyProp.transform, "icon_Prop", "label_Prop");
+        Parts(panel, normal, "button_Sell", "button_Sell_Smoke_One", "button_Sell_Smoke_Two", "icon_Weed");
+        Transform robber = Parts(panel, panel.transform, "panel_Robber");
+        Parts(panel, robber, "button_Shoot");
+        Parts(panel, Parts(panel, robber, "button_Pay_Robber"), "label_Pay_Robber");
+        Parts(panel, Parts(panel, Parts(panel, panel.transform, "panel_Police"), "button_Pay_Police"), "label_Pay_Police");
+        Parts(panel, Parts(panel, panel.transform, "panel_Alien"), "button_Pay_Alien");
+        Transform window = Parts(panel, panel.transform, "alienWindow");
+        Parts(panel, window, "label_CurLevel", "label_CurExp", "level_Progress", "label_BuyInfo_Alien");
         window.gameObject.SetActive(false);
-        Transform dance = SellParts(panel, panel.transform, "panel_Dance");
-        SellParts(panel, dance, "icon_Body", "icon_Body_Progress", "label_Info_Dance", "mWJDialog_Dance");
-        SellParts(panel, SellParts(panel, dance, "button_PayMoney"), "label_Pay_Dance");
+        Transform dance = Parts(panel, panel.transform, "panel_Dance");
+        Parts(panel, dance, "icon_Body", "icon_Body_Progress", "label_Info_Dance", "mWJDialog_Dance");
+        Parts(panel, Parts(panel, dance, "button_PayMoney"), "label_Pay_Dance");
         dance.gameObject.SetActive(false);
         panel.gameObject.SetActive(false);
         return panel;
     }
 
-    // objects of the sell panel under parent, each set in the panel's field of its name; the last one returned
-    private static Transform SellParts(SellPanel panel, Transform parent, params string[] names)
+    // objects under parent, each set in the owner's field of its name; the last one returned
+    private static Transform Parts(Component owner, Transform parent, params string[] names)
     {
         Transform last = null;
         foreach (string name in names)
         {
-            System.Reflection.FieldInfo field = typeof(SellPanel).GetField(name);
+            System.Reflection.FieldInfo field = owner.GetType().GetField(name);
             last = Add<Transform>(name, parent, Vector3.zero);
-            field.SetValue(panel, field.FieldType == typeof(GameObject) ? (object)last.gameObject : last.gameObject.AddComponent(field.FieldType));
+            field.SetValue(owner, field.FieldType == typeof(GameObject) ? (object)last.gameObject : last.gameObject.AddComponent(field.FieldType));
         }
         return last;
+    }
+
+    // objects the scene holds closed at the start
+    private static void Hidden(Component owner, Transform parent, params string[] names)
+    {
+        foreach (string name in names)
+        {
+            Parts(owner, parent, name).gameObject.SetActive(false);
+        }
     }
 
     private static UpgradePanel BuildUpgradePanel(Transform uiRoot)
@@ -241,12 +245,7 @@ public static class Scenes
         panel.mWJTweenCameraOrthographicSize_Part4.fromSize = 1f;
         panel.mWJTweenCameraOrthographicSize_Part4.toSize = 1.5f;
         // the buttons start hidden: the story shows each in its turn
-        foreach (string name in new string[] { "button_SpeedUp", "button_Next", "button_Ok" })
-        {
-            GameObject button = Add<Transform>(name, panel.transform, Vector3.zero).gameObject;
-            typeof(StoryPanel).GetField(name).SetValue(panel, button);
-            button.SetActive(false);
-        }
+        Hidden(panel, panel.transform, "button_SpeedUp", "button_Next", "button_Ok");
         panel.obj_BG_Part4.SetActive(false);
         panel.gameObject.SetActive(false);
         return panel;

@@ -479,7 +479,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> methodCache = new Dictionary<(Type, string, int), MethodInfo>();
 
         // An instance method of that name and parameter count, private ones and base classes' too.
-        internal static MethodInfo FindMethod(Type type, string name, int argCount)
+        public static MethodInfo FindMethod(Type type, string name, int argCount)
         {
             if (methodCache.TryGetValue((type, name, argCount), out MethodInfo m)) return m;
             for (Type t = type; t != null && m == null; t = t.BaseType)
@@ -489,7 +489,7 @@ namespace UnityEngine
         }
 
         // Calls a message method if the component has it; an exception is logged as Unity does, and play goes on.
-        internal static void Send(Component c, string method, params object[] args)
+        public static void Send(Component c, string method, params object[] args)
         {
             MethodInfo m = FindMethod(c.GetType(), method, args.Length);
             if (m == null && args.Length > 0) { m = FindMethod(c.GetType(), method, 0); args = Array.Empty<object>(); }

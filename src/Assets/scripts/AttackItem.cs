@@ -60,7 +60,7 @@ public class AttackItem : MonoBehaviour
 
         icon.spriteName = iconName;
         icon.MakePixelPerfect();
-        label_Hard.text = (hard >= 0 && hard < hardNames.Length) ? hardNames[hard] : string.Empty;
+        label_Hard.text = hardNames[hard];
         label_Get0.text = "+ " + count0 + " " + WJManagers.Self.GetGetTypeName(get0);
         label_Get1.text = "+ " + count1 + " " + WJManagers.Self.GetGetTypeName(get1);
 
