@@ -66,7 +66,7 @@ public static class Scenes
         wj.moneyItemCount = 3;
         wj.potTotalCount = 12;
         wj.attackHumanTotalCount = 3;
-        wj.visitMaxIndex = 6;
+        wj.visitMaxIndex = 13;
         wj.normalVisitMaxIndex = 2;
         wj.specialVisitMaxIndex = 2;
         wj.sellMaxIndex = 10;
@@ -124,6 +124,7 @@ public static class Scenes
         };
         managers.delayFrameCount = 10;
         managers.tempEffect_Vinly_Select = None<Effect_Vinly_Select>();
+        managers.tempEffect_Seed_Buy = None<Effect_Seed_Buy>();
         managers.mSellPanel = BuildSellPanel(uiRoot);
         managers.mUpgradePanel = BuildUpgradePanel(uiRoot);
         managers.mStoryPanel = BuildStoryPanel(uiRoot);

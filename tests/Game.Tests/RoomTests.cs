@@ -170,10 +170,15 @@ public class RoomTests
         // no record: the prompt to buy one, the tab open
         Play.Do("send Managers Button_Wupin_05");
         Assert.Contains("label \"No records. Buy some?\"", Show("Effect_Seed_Buy(Clone)"));
-        Play.Do("send Managers Button_Wupin_05\nsend Managers Button_Shop\nwait 1\nsend Managers Button_Six");
+        Play.Do("send Managers Button_Wupin_05");
         Assert.Null(Engine.Find("Effect_Seed_Buy(Clone)"));
+        // the prompt's own button opens the tab; the next press asks again, the pool holding the prompt once
+        Play.Do("send Managers Button_Wupin_05\nsend Effect_Seed_Buy(Clone) Button_Show\nwait 1");
         Assert.Contains("label_Price \"30 CASH\"", Show("Vinly_001"));
-        Play.Do("send Managers Button_Shop_Back\nwait 1");
+        Play.Do("send Managers Button_Shop_Back\nwait 1\nsend Managers Button_Wupin_05");
+        Assert.Contains("label \"No records. Buy some?\"", Show("Effect_Seed_Buy(Clone)"));
+        Assert.Empty(ObjectManagers.allEffectDic["Effect_Seed_Buy"]);
+        Play.Do("send Managers Button_Wupin_05");
 
         WJData.SetInt("Vinly_001", 2);
         Play.Do("send Managers Button_Wupin_05");
@@ -204,8 +209,9 @@ public class RoomTests
         Set("safeMoney", 20);
         Play.Do("send Managers Button_Shop\nwait 1\nsend Managers Button_Two\nsend Seed_001 Click");
         Assert.Equal(new[] { 5, 20 }, new[] { WJData.GetInt("totalMoney"), WJData.GetInt("safeMoney") });
-        Play.Do("send Seed_001 Click");
+        Play.Do("wait 1.1\nsend Seed_001 Click");
         Assert.Equal(new[] { 0, 15 }, new[] { WJData.GetInt("totalMoney"), WJData.GetInt("safeMoney") });
+        Assert.Contains("label \"-10 Cash\"", Show("Effect_Note_0(Clone)"));
 
         // short of both: nothing taken, nothing bought
         Set("safeMoney", 9);

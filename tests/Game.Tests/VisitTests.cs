@@ -13,6 +13,11 @@ public class VisitTests
     static void StartWith(string save, params (string key, int value)[] values)
     {
         Play.Start(save);
+        Restart(save, values);
+    }
+
+    static void Restart(string save, params (string key, int value)[] values)
+    {
         foreach ((string key, int value) in values)
         {
             WJData.SetInt(key, value);
@@ -54,9 +59,14 @@ public class VisitTests
     [Fact]
     public void ACustomerSmokesThenBuys()
     {
-        StartWith("visit-sell", ("Wupin_01", 1), ("totalWeed1", 2));
-        Assert.Matches("icon_Head \\[Rw_0[12]_N\\]", Play.Do("wait 6\nshow VisitItem(Clone)"));
-        Play.Do("send VisitItem(Clone) Click\nwait 1.1");
+        StartWith("visit-sell", ("totalMoney", 50), ("totalWeed1", 2));
+        // the bong bought from its visitor: Smoke Two from the next visitor on
+        Meet("Rw_07");
+        Assert.False(Shown("button_Sell_Smoke_Two"));
+        Play.Do("send SellPanel Button_BuyProp\nwait 1.1");
+        Assert.True(Shown("obj_Wupin_01"));
+        Meet("Rw_01");
+        Assert.True(Shown("button_Sell_Smoke_Two"));
         Assert.Matches("^Take \\[59D9CC\\][12] weed\\[-\\] for \\[41B72E\\](10|20) cash\\[-\\]$", Text("label_SellInfo"));
 
         Play.Do("send SellPanel Button_Sell_Smoke_One");
@@ -129,7 +139,11 @@ public class VisitTests
     [Fact]
     public void SpecialVisitorsArePaidShotOrSentHome()
     {
-        StartWith("visit-special", ("curPlayerLevel", 4), ("Wupin_06", 1), ("Wupin_09", 1), ("totalMoney", 1000), ("totalWeed1", 4), ("safeWeed2", 2), ("curExp", 10));
+        // the gun bought from its visitor at level 3
+        StartWith("visit-special", ("curPlayerLevel", 3), ("totalMoney", 80));
+        Meet("Rw_09");
+        Play.Do("send SellPanel Button_BuyProp\nwait 1.1");
+        Restart("visit-special", ("curPlayerLevel", 4), ("Wupin_09", 1), ("totalMoney", 1000), ("totalWeed1", 4), ("safeWeed2", 2), ("curExp", 10));
         Assert.False(Shown("obj_Warning"));
         Meet("Rw_04");
         Assert.True(Shown("obj_Warning"));

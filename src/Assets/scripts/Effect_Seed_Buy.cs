@@ -46,6 +46,10 @@ public class Effect_Seed_Buy : Effect_PotItem
         {
             mPotItem.M_Effect_Seed_Buy = null;
         }
+        else
+        {
+            Managers.Self.tempEffect_Seed_Buy = null;
+        }
 
         Recycle();
     }

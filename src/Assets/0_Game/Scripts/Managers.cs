@@ -370,7 +370,7 @@ public class Managers : MonoBehaviour
     [HideInInspector]
     public Effect_Vinly_Select tempEffect_Vinly_Select;
 
-    private Effect_Seed_Buy tempEffect_Seed_Buy;
+    public Effect_Seed_Buy tempEffect_Seed_Buy;
 
     private Effect_Vinly_Drag tempEffect_Vinly_Drag;
 
@@ -2133,8 +2133,7 @@ public class Managers : MonoBehaviour
         {
             if (totalMoney < itemPrice)
             {
-                itemPrice = itemPrice - totalMoney;
-                safeMoney = safeMoney - itemPrice;
+                safeMoney = safeMoney - (itemPrice - totalMoney);
                 WJData.SetInt("totalMoney", 0);
                 WJData.SetInt("safeMoney", safeMoney);
             }
