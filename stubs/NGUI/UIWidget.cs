@@ -20,7 +20,9 @@ public class UISprite : UIWidget
 
 public class UILabel : UIWidget
 {
-    public string text = "";
+    string mText = "";
+    // as in NGUI, null text shows nothing
+    public string text { get { return mText; } set { mText = value ?? ""; } }
     // NGUI's default font size: never 0 (WJUnderLine divides by it)
     public int fontSize = 16;
 }

@@ -110,6 +110,16 @@ public class VisitTests
     }
 
     [Fact]
+    public void AVisitorWhosePropIsOwnedSmokes()
+    {
+        StartWith("visit-owned", ("Wupin_02", 1), ("totalWeed1", 2), ("curExp", 10));
+        Meet("Rw_01");
+        Play.Do("send SellPanel Button_Sell_Smoke_One");
+        Assert.Equal((1, 12), (WJData.GetInt("totalWeed1"), WJData.GetInt("curExp")));
+        Assert.Empty(Debug.errors);
+    }
+
+    [Fact]
     public void TheDancerTakesTenTips()
     {
         StartWith("visit-dance", ("totalMoney", 500));
