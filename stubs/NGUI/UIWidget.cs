@@ -20,7 +20,7 @@ public class UISprite : UIWidget
 
 public class UILabel : UIWidget
 {
-    string mText = "";
+    [SerializeField] string mText = "";
     // as in NGUI, null text shows nothing
     public string text { get { return mText; } set { mText = value ?? ""; } }
     // NGUI's default font size: never 0 (WJUnderLine divides by it)
