@@ -88,7 +88,7 @@ namespace UnityEngine
         internal static void Reset() => cache.Clear();
     }
 
-    public enum SystemLanguage { Chinese, English, French, German, Japanese, Korean, Spanish, Unknown }
+    public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, French, German, Japanese, Korean, Spanish, Unknown }
 
     public static class Application
     {

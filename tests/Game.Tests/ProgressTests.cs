@@ -114,6 +114,18 @@ public class ProgressTests
         Assert.Equal("商店", Text("label_Title_Shop"));
         Assert.Equal("任务", Text("label_Title"));
         Assert.Equal("1小时2分钟", WJMath.FormatTime(3725));
+
+        // auto: the device's language, simplified or traditional Chinese
+        WJSystem.SetSystemLanuage(WJSystem.Language.English);
+        (WJSystem.IsAutoGetLanuage, Application.systemLanguage) = (true, SystemLanguage.ChineseSimplified);
+        try
+        {
+            Assert.Equal("1小时2分钟", WJMath.FormatTime(3725));
+        }
+        finally
+        {
+            (WJSystem.IsAutoGetLanuage, Application.systemLanguage) = (false, SystemLanguage.English);
+        }
         Assert.Empty(Debug.errors);
     }
 

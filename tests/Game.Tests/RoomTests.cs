@@ -183,6 +183,11 @@ public class RoomTests
         WJData.SetInt("Vinly_001", 2);
         Play.Do("send Managers Button_Wupin_05");
         Assert.Contains("label \"2\"", Show("Effect_Vinly_Info(Clone)"));
+        // dropped past the room's top edge, where the ray hits nothing: the record is put back
+        Play.Do("send Effect_Vinly_Info(Clone) Button_Use\ntouch moved 450 700\ntouch ended 450 700");
+        Assert.Null(Engine.Find("Effect_Vinly_Drag(Clone)"));
+        Assert.Equal(2, WJData.GetInt("Vinly_001"));
+        Play.Do("send Managers Button_Wupin_05");
         Play.Do("send Effect_Vinly_Info(Clone) Button_Use\ntouch moved 450 130");
         Assert.Contains("mSprite [Vinly_001_Drag]", Show("Effect_Vinly_Drag(Clone)"));
         Play.Do("touch ended 440 120");

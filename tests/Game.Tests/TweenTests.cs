@@ -41,6 +41,8 @@ public class TweenTests
             (jump.method_Back, jump.midValue, jump.toValue) = (WJTweenerEx.Method.SpeedDown, V(100, 0), V(100, 100));
             WJTweenScaleEx bounce = Add<WJTweenScaleEx>("Bounce", ui);      // back Linear
             bounce.method_Front = WJTweenerEx.Method.SpeedUp;
+            WJTweenPositionEx slide = Add<WJTweenPositionEx>("Slide", ui);   // midPos 0: the back half only
+            (slide.midPos, slide.midValue, slide.toValue) = (0f, V(0, 100), V(100, 100));
             UISprite fadeSprite = Add<UISprite>("Fade", ui);
             WJTweenColor fade = fadeSprite.gameObject.AddComponent<WJTweenColor>();   // Sprite, Linear
             fade.toColor = Color.clear;
@@ -60,6 +62,7 @@ public class TweenTests
             shop.Play(1f, true);
             pop.Play(Vector3.one, V(2, 3, 1), 1f);
             jump.Play(1f, true);
+            slide.Play(1f);
             bounce.Play(Vector3.one, V(2, 2, 1), V(1.5f, 1.5f, 1), 0.5f, 0.25f);
             fade.Play(1f, true);
             blink.Play(Color.red, Color.blue, 1f);
@@ -85,6 +88,7 @@ public class TweenTests
             // the front half ends at frame 4 and the back half takes its first step in that same Update
             Near(V(100, 38.26834f), jump.transform.localPosition);   // sin(pi/8)
             Near(V(1.75f, 1.75f, 1), bounce.transform.localScale);
+            Near(V(50, 100), slide.transform.localPosition);
 
             Engine.Frame();
             Near(V(100, 100 * Down), jump.transform.localPosition);

@@ -138,6 +138,11 @@ public class ShopItem : MonoBehaviour
                 if (!installedObj.activeSelf)
                     installedObj.SetActive(true);
             }
+            else
+            {
+                if (installedObj.activeSelf)
+                    installedObj.SetActive(false);
+            }
             
         }
         else

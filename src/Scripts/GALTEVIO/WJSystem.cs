@@ -23,7 +23,7 @@ public class WJSystem
 
 			temp = temp.ToLower();
 
-			Language mLanguage = (temp.Equals("chinese") ? Language.Chinese : Language.English);
+			Language mLanguage = (temp.StartsWith("chinese") ? Language.Chinese : Language.English);
 
 			return mLanguage;
 		}

@@ -42,10 +42,10 @@ public class WJTweenerEx : MonoBehaviour
 
 	void Update()
 	{
-		if (midPos > 0f && isPlay_Front)
+		if (isPlay_Front)
 		{
 			factor += Time.deltaTime * factorSpeed_Front;
-			factor = Mathf.Clamp01(factor);
+			factor = midPos > 0f ? Mathf.Clamp01(factor) : 1f;
 
 			switch (method_Front)
 			{

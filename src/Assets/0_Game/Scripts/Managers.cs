@@ -802,6 +802,10 @@ public class Managers : MonoBehaviour
                         WJMusics.Self.Play(SoundId.sound_9);
                     }
                 }
+                else
+                {
+                    deskTrans.localPosition = originPos_Desk;
+                }
             }
         }
 
@@ -865,13 +869,13 @@ public class Managers : MonoBehaviour
                         }
                         WJMusics.Self.PlayInMainSource(tempId);
                     }
-                    tempEffect_Vinly_Drag.Recycle();
-                    tempEffect_Vinly_Drag = null;
-                    if (tempEffect_Vinly_Select != null)
-                    {
-                        tempEffect_Vinly_Select.Recycle();
-                        tempEffect_Vinly_Select = null;
-                    }
+                }
+                tempEffect_Vinly_Drag.Recycle();
+                tempEffect_Vinly_Drag = null;
+                if (tempEffect_Vinly_Select != null)
+                {
+                    tempEffect_Vinly_Select.Recycle();
+                    tempEffect_Vinly_Select = null;
                 }
             }
         }
@@ -2107,6 +2111,12 @@ public class Managers : MonoBehaviour
 
     private bool CheckoutIsOutOfMaxCount(string id)
     {
+        //水的组合包检测它换成的水
+        if (id.StartsWith(ShopMode.Watering.ToString()))
+        {
+            tempJdItem = JsonMapper.ToObject<JsonData>(Config.GetString(id));
+            id = ((string)tempJdItem["swapId"]).Equals("None") ? id : (string)tempJdItem["swapId"];
+        }
         //Seed_001默认有1个
         tempCount = id.Equals("Seed_001") ? WJData.GetInt("Seed_001", 1) : WJData.GetInt(id);
         if (tempCount >= WJManagers.Self.shopItemMaxCount)
