@@ -1,4 +1,4 @@
-// Job 19: the screen-fitting helpers on objects placed as a scene places them (under the UI root);
+// The screen-fitting helpers on objects placed as a scene places them (under the UI root);
 // every expected value is worked out from the helper's own code.
 using UnityEngine;
 using Xunit;
@@ -85,7 +85,7 @@ public class ScreenTests
             UITexture seaTex = sea.gameObject.AddComponent<UITexture>();
             sea.speed = new Vector2(0.5f, -0.25f);
             UILabel fps = Add<UILabel>("Label_FPS", ui);
-            Add<PFS>("FPS", ui).label_FPS = fps;
+            Add<FPS>("FPS", ui).label_FPS = fps;
             WJDialog dialog = Add<WJDialog>("Dialog", ui);
             dialog.mSprite = Add<UISprite>("Bg", dialog.transform);
             dialog.label = Add<UILabel>("Text", dialog.transform);

@@ -36,7 +36,6 @@ public class FileDataInit : MonoBehaviour
         for (int j = 0; j != txtNames.Length; j++)
         {
             TextAsset txt = Resources.Load("JsonData/" + txtNames[j].Substring(0, txtNames[j].IndexOf(','))) as TextAsset;
-            string str = txt.text;
 				
 		    JsonData jd = JsonMapper.ToObject<JsonData>(txt.text);
 				

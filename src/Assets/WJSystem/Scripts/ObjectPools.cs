@@ -118,7 +118,7 @@ public class ObjectPools : MonoBehaviour
 
         for (int i = 0; i != strArrs.Length; i++)
         {
-            JsonData jd = LitJson.JsonMapper.ToObject<JsonData>(strArrs[i]);
+            JsonData jd = JsonMapper.ToObject<JsonData>(strArrs[i]);
             objPoolsDirectorys.Add((string)jd["Key"], (string)jd["Value"]);
         }
 

@@ -24,8 +24,8 @@ public class WJAnchor : MonoBehaviour
 	{
 		originPos = transform.localPosition;
 
-		float multiY = 0f;
-		float multiX = 0f;
+		float offsetX = 0f;
+		float offsetY = 0f;
 
 		if (Screen.width >= Screen.height)
 		{
@@ -33,13 +33,13 @@ public class WJAnchor : MonoBehaviour
 			
 			if (screenRate <= DEFAULTSCREENRATE)
 			{
-				multiY = 0f;
-				multiX = ((960f / screenRate) - 640f) * 0.5f;
+				offsetX = 0f;
+				offsetY = ((960f / screenRate) - 640f) * 0.5f;
 			}
 			else
 			{
-				multiY = ((640f * screenRate) - 960f) * 0.5f;
-				multiX = 0f;
+				offsetX = ((640f * screenRate) - 960f) * 0.5f;
+				offsetY = 0f;
 			}
 		}
 		else
@@ -48,13 +48,13 @@ public class WJAnchor : MonoBehaviour
 			
 			if (screenRate > DEFAULTSCREENRATE)
 			{
-				multiY = 0f;
-				multiX = ((640f * screenRate) - 960f) * 0.5f;
+				offsetX = 0f;
+				offsetY = ((640f * screenRate) - 960f) * 0.5f;
 			}
 			else
 			{
-				multiY = ((960f / screenRate) - 640f) * 0.5f;
-				multiX = 0f;
+				offsetX = ((960f / screenRate) - 640f) * 0.5f;
+				offsetY = 0f;
 			}
 		}
 
@@ -62,68 +62,68 @@ public class WJAnchor : MonoBehaviour
 		{
 		case Direction.Millde:
 		{
-			multiY = 0f;
-			multiX = 0f;
+			offsetX = 0f;
+			offsetY = 0f;
 		}
 		break;
 			
 		case Direction.Top:
 		{
-			multiY = 0f;
-			multiX *= 1f;
+			offsetX = 0f;
+			offsetY *= 1f;
 		}
 		break;
 			
 		case Direction.RightTop:
 		{
-			multiY *= 1f;
-			multiX *= 1f;
+			offsetX *= 1f;
+			offsetY *= 1f;
 		}
 		break;
 			
 		case Direction.Right:
 		{
-			multiY *= 1f;
-			multiX = 0f;
+			offsetX *= 1f;
+			offsetY = 0f;
 		}
 		break;
 			
 		case Direction.RightBottom:
 		{
-			multiY *= 1f;
-			multiX *= -1f;
+			offsetX *= 1f;
+			offsetY *= -1f;
 		}
 		break;
 			
 		case Direction.Bottom:
 		{
-			multiY = 0f;
-			multiX *= -1f;
+			offsetX = 0f;
+			offsetY *= -1f;
 		}
 		break;
 			
 		case Direction.LeftBottom:
 		{
-			multiY *= -1f;
-			multiX *= -1f;
+			offsetX *= -1f;
+			offsetY *= -1f;
 		}
 		break;
 			
 		case Direction.Left:
 		{
-			multiY *= -1f;
-			multiX = 0f;
+			offsetX *= -1f;
+			offsetY = 0f;
 		}
 		break;
 			
 		case Direction.LeftTop:
 		{
-			multiY *= -1f;
-			multiX *= 1f;
+			offsetX *= -1f;
+			offsetY *= 1f;
 		}
 		break;
 		}
 
-		transform.localPosition = new Vector3(originPos.x + multiY, originPos.y + multiX, originPos.z);
+		transform.localPosition = new Vector3(originPos.x + offsetX, originPos.y + offsetY, originPos.z);
 	}
 }

@@ -184,7 +184,7 @@ public class WJData : MonoBehaviour
 			}
 			else
 			{
-				Debug.LogWarning("WJData.GetInt | " +
+				Debug.LogWarning("WJData.AddInt | " +
 				                 "Error : the key = " + key + " is not exist in dataKeyList !");
 			}
 		}

@@ -193,18 +193,18 @@ public class WJMusics : MonoBehaviour
 		return tempWJSource;
 	}
 	
-	public void RecycleWJSource(WJSource mWJSource)
+	public void RecycleWJSource(WJSource tempWJSource)
 	{
 		for(int i = 0;i!=mWJSourceList.Count;i++)
 		{
-			if(mWJSource==mWJSourceList[i])
+			if(tempWJSource==mWJSourceList[i])
 			{
 				mWJSourceList.RemoveAt(i);
 				break;
 			}
 		}
 		
-		mIdleWJSourceList.Add(mWJSource);
+		mIdleWJSourceList.Add(tempWJSource);
 	}
 	
 }

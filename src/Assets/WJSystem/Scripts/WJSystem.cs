@@ -33,7 +33,7 @@ public class WJSystem
 			
 			temp = Mathf.Clamp(temp, 0, 1);
 			
-			return (Language)((byte)temp);
+			return (Language)temp;
 		}
 	}
 }

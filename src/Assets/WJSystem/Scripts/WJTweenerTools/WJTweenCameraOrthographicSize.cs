@@ -28,7 +28,7 @@ public class WJTweenCameraOrthographicSize : MonoBehaviour
     protected float tempSize;    
 
     private const float PI = 3.1415926f;
-    private const float PI2 = 3.1415926f / 2.0f;
+    private const float PI2 = PI / 2.0f;
 
     void Update()
     {

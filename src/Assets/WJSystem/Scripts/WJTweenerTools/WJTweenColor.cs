@@ -38,7 +38,7 @@ public class WJTweenColor : MonoBehaviour
     private Color tempColor;
 
     private const float PI = 3.1415926f;
-    private const float PI2 = 3.1415926f / 2.0f;
+    private const float PI2 = PI / 2.0f;
 
     void Awake()
     {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class PFS : MonoBehaviour
+public class FPS : MonoBehaviour
 {
     public UILabel label_FPS;
     public float updateInterval = 0.5f;
