@@ -267,7 +267,7 @@ public class Managers : MonoBehaviour
 
     private float moveFactor;
 
-    private float relacitveClipY;
+    private float relativeClipY;
 
     /* ====================================================================================================================== */
 
@@ -544,7 +544,7 @@ public class Managers : MonoBehaviour
 
     private string[] tempHumanArray;
 
-    private Dictionary<string, int> mHumamDic;
+    private Dictionary<string, int> mHumanDic;
 
     private WJUnderLine curWJUnderLine;
 
@@ -605,7 +605,7 @@ public class Managers : MonoBehaviour
 
         mAttackItemList = new List<AttackItem>();
 
-        mHumamDic = new Dictionary<string, int>();
+        mHumanDic = new Dictionary<string, int>();
     }
 
     /* ====================================================================================================================== */
@@ -1109,9 +1109,9 @@ public class Managers : MonoBehaviour
         CheckoutPotItemCount();
 
         bottom_Shop.localPosition = new Vector3(bottom_Shop.localPosition.x, -viewportPixelHeight, bottom_Shop.localPosition.z);
-        relacitveClipY = viewportPixelHeight - topHeight_Shop - bottomHeight_Shop;
-        clipPanelTrans.localPosition = new Vector3(clipPanelTrans.localPosition.x, -(topHeight_Shop + relacitveClipY * 0.5f), clipPanelTrans.localPosition.z);
-        clipPanel.clipRange = new Vector4(0, 0, clipPanel.clipRange.z + (int)viewportPixelWidth - 640, relacitveClipY);
+        relativeClipY = viewportPixelHeight - topHeight_Shop - bottomHeight_Shop;
+        clipPanelTrans.localPosition = new Vector3(clipPanelTrans.localPosition.x, -(topHeight_Shop + relativeClipY * 0.5f), clipPanelTrans.localPosition.z);
+        clipPanel.clipRange = new Vector4(0, 0, clipPanel.clipRange.z + (int)viewportPixelWidth - 640, relativeClipY);
 
         shop_Bg1.width = (int)viewportPixelWidth + 2;
         shop_Bg1.height = shop_Bg1.height + (int)viewportPixelHeight - 960;
@@ -1130,7 +1130,7 @@ public class Managers : MonoBehaviour
         }
 
         //初始化商店Item
-        startPosY = (relacitveClipY - shopItemScaleY) * 0.5f;
+        startPosY = (relativeClipY - shopItemScaleY) * 0.5f;
         ShopItem tempShopItem = null;
         List<ShopMode> tempShopModeList = new List<ShopMode>();
         tempShopModeList.Add(ShopMode.Watering);
@@ -1352,11 +1352,11 @@ public class Managers : MonoBehaviour
             tempVisitInfo.propUnlockLevel = (int)tempJdItem["propUnlockLevel"];
             tempVisitInfo.propId = (string)tempJdItem["propId"];
 
-            tempVisitInfo.name = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)WJSystem.Language.Chinese ? (string)tempJdItem["name_ch"] : (string)tempJdItem["name_en"];
-            tempVisitInfo.dialog_0 = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)WJSystem.Language.Chinese ? (string)tempJdItem["dialog_0_ch"] : (string)tempJdItem["dialog_0_en"];
-            tempVisitInfo.dialog_1 = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)WJSystem.Language.Chinese ? (string)tempJdItem["dialog_1_ch"] : (string)tempJdItem["dialog_1_en"];
-            tempVisitInfo.dialog_2 = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)WJSystem.Language.Chinese ? (string)tempJdItem["dialog_2_ch"] : (string)tempJdItem["dialog_2_en"];
-            tempVisitInfo.dialog_3 = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)WJSystem.Language.Chinese ? (string)tempJdItem["dialog_3_ch"] : (string)tempJdItem["dialog_3_en"];
+            tempVisitInfo.name = WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJSystem.Language.Chinese ? (string)tempJdItem["name_ch"] : (string)tempJdItem["name_en"];
+            tempVisitInfo.dialog_0 = WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJSystem.Language.Chinese ? (string)tempJdItem["dialog_0_ch"] : (string)tempJdItem["dialog_0_en"];
+            tempVisitInfo.dialog_1 = WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJSystem.Language.Chinese ? (string)tempJdItem["dialog_1_ch"] : (string)tempJdItem["dialog_1_en"];
+            tempVisitInfo.dialog_2 = WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJSystem.Language.Chinese ? (string)tempJdItem["dialog_2_ch"] : (string)tempJdItem["dialog_2_en"];
+            tempVisitInfo.dialog_3 = WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJSystem.Language.Chinese ? (string)tempJdItem["dialog_3_ch"] : (string)tempJdItem["dialog_3_en"];
 
             if (tempVisitInfo.mVisitHumanType == VisitHumanType.Robber)
             {
@@ -1458,8 +1458,8 @@ public class Managers : MonoBehaviour
         CheckoutAttackInfo();
 
         bottom_Attack.localPosition = new Vector3(bottom_Attack.localPosition.x, -viewportPixelHeight, bottom_Attack.localPosition.z);
-        clipPanelTrans_Attack.localPosition = new Vector3(clipPanelTrans_Attack.localPosition.x, -(topHeight_Shop + relacitveClipY * 0.5f), clipPanelTrans_Attack.localPosition.z);
-        clipPanel_Attack.clipRange = new Vector4(0, 0, clipPanel_Attack.clipRange.z + (int)viewportPixelWidth - 640, relacitveClipY);
+        clipPanelTrans_Attack.localPosition = new Vector3(clipPanelTrans_Attack.localPosition.x, -(topHeight_Shop + relativeClipY * 0.5f), clipPanelTrans_Attack.localPosition.z);
+        clipPanel_Attack.clipRange = new Vector4(0, 0, clipPanel_Attack.clipRange.z + (int)viewportPixelWidth - 640, relativeClipY);
 
         attack_Bg1.width = (int)viewportPixelWidth + 2;
         attack_Bg1.height = attack_Bg1.height + (int)viewportPixelHeight - 960;
@@ -1570,9 +1570,9 @@ public class Managers : MonoBehaviour
         yield return null;
         OpenUITouch();
 
-        if (CheckoutSpecailVisitShowState(VisitHumanType.Robber)
-            || CheckoutSpecailVisitShowState(VisitHumanType.Police)
-            || CheckoutSpecailVisitShowState(VisitHumanType.Alien))
+        if (CheckoutSpecialVisitShowState(VisitHumanType.Robber)
+            || CheckoutSpecialVisitShowState(VisitHumanType.Police)
+            || CheckoutSpecialVisitShowState(VisitHumanType.Alien))
         {
 
         }
@@ -2055,11 +2055,7 @@ public class Managers : MonoBehaviour
 
     private string GetProductId(string buyId)
     {
-        string productId = string.Empty;
-
-        productId = buyId;
-
-        return productId;
+        return buyId;
     }
 
     private void BuyProduct(string productId, string buyId)
@@ -2677,7 +2673,7 @@ public class Managers : MonoBehaviour
         SetLeftAreaArrowPos(tempY);
     }
 
-    public bool CheckouWaterIsEnough()
+    public bool CheckoutWaterIsEnough()
     {
         foreach (string tempKey in mWaterDic.Keys)
         {
@@ -3036,7 +3032,7 @@ public class Managers : MonoBehaviour
             if (tempEffect_Seed_Buy == null)
             {
                 tempEffect_Seed_Buy = ObjectManagers.GetSingleEffect("Effect_Seed_Buy") as Effect_Seed_Buy;
-                tempEffect_Seed_Buy.Init((PotItem)null, obj_Wupin_05_Panel, obj_Wupin_05_Point.localPosition);
+                tempEffect_Seed_Buy.Init(null, obj_Wupin_05_Panel, obj_Wupin_05_Point.localPosition);
                 tempEffect_Seed_Buy.SetInfo(ShopMode.Vinly);
             }
             else
@@ -3324,7 +3320,7 @@ public class Managers : MonoBehaviour
         WJData.SaveData();
     }
 
-    private bool CheckoutSpecailVisitShowState(VisitHumanType visitType)
+    private bool CheckoutSpecialVisitShowState(VisitHumanType visitType)
     {
         if (visitType == VisitHumanType.Robber)
         {
@@ -3811,7 +3807,7 @@ public class Managers : MonoBehaviour
             tempJdItem = JsonMapper.ToObject<JsonData>(tempData);
             mTaskInfo0.id = task0;
             mTaskInfo0.isCheck = (int)tempJdItem["isCheck"] == 1 ? true : false;
-            mTaskInfo0.des = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)WJSystem.Language.Chinese ? (string)tempJdItem["des_ch"] : (string)tempJdItem["des_en"];
+            mTaskInfo0.des = WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJSystem.Language.Chinese ? (string)tempJdItem["des_ch"] : (string)tempJdItem["des_en"];
             mTaskInfo0.openId = (string)tempJdItem["openId"];
             mTaskInfo0.propId = (string)tempJdItem["propId"];
             mTaskInfo0.exp = tempJdItem["exp"].ToString();
@@ -3841,7 +3837,7 @@ public class Managers : MonoBehaviour
             tempJdItem = JsonMapper.ToObject<JsonData>(tempData);
             mTaskInfo1.id = task1;
             mTaskInfo1.isCheck = (int)tempJdItem["isCheck"] == 1 ? true : false;
-            mTaskInfo1.des = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)WJSystem.Language.Chinese ? (string)tempJdItem["des_ch"] : (string)tempJdItem["des_en"];
+            mTaskInfo1.des = WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJSystem.Language.Chinese ? (string)tempJdItem["des_ch"] : (string)tempJdItem["des_en"];
             mTaskInfo1.openId = (string)tempJdItem["openId"];
             mTaskInfo1.propId = (string)tempJdItem["propId"];
             mTaskInfo1.exp = tempJdItem["exp"].ToString();
@@ -3947,26 +3943,26 @@ public class Managers : MonoBehaviour
             {
                 char[] splitCharArray = new char[] { ',' };
                 tempHumanArray = tempData.Split(splitCharArray, StringSplitOptions.RemoveEmptyEntries);
-                mHumamDic.Clear();
+                mHumanDic.Clear();
                 for (int i = 0; i < tempHumanArray.Length; i++)
                 {
-                    if (!mHumamDic.ContainsKey(tempHumanArray[i]))
+                    if (!mHumanDic.ContainsKey(tempHumanArray[i]))
                     {
-                        mHumamDic.Add(tempHumanArray[i], 0);
+                        mHumanDic.Add(tempHumanArray[i], 0);
                     }
                 }
 
-                if (!mHumamDic.ContainsKey(propId))
+                if (!mHumanDic.ContainsKey(propId))
                 {
-                    mHumamDic.Add(propId, 0);
+                    mHumanDic.Add(propId, 0);
                 }
                 tempData = string.Empty;
-                foreach (string tempKey in mHumamDic.Keys)
+                foreach (string tempKey in mHumanDic.Keys)
                 {
                     tempData = tempData + tempKey + ",";
                 }
                 WJData.SetString(tempTaskInfo.id, tempData);
-                if (mHumamDic.Count < WJManagers.Self.attackHumanTotalCount)
+                if (mHumanDic.Count < WJManagers.Self.attackHumanTotalCount)
                 {
                     isStatistics = false;
                 }
@@ -3974,7 +3970,7 @@ public class Managers : MonoBehaviour
                 {
                     isStatistics = true;
                 }
-                tempCount = mHumamDic.Count;
+                tempCount = mHumanDic.Count;
             }
 
             if (mode.Equals("top"))
@@ -4127,7 +4123,7 @@ public class Managers : MonoBehaviour
                 tempJdItem = JsonMapper.ToObject<JsonData>(tempData);
                 curTaskInfo.id = curTaskInfo.openId;
                 curTaskInfo.isCheck = (int)tempJdItem["isCheck"] == 1 ? true : false;
-                curTaskInfo.des = (byte)WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == (byte)WJSystem.Language.Chinese ? (string)tempJdItem["des_ch"] : (string)tempJdItem["des_en"];
+                curTaskInfo.des = WJSystem.GetSystemLanuage(WJSystem.IsAutoGetLanuage) == WJSystem.Language.Chinese ? (string)tempJdItem["des_ch"] : (string)tempJdItem["des_en"];
                 curTaskInfo.openId = (string)tempJdItem["openId"];
                 curTaskInfo.propId = (string)tempJdItem["propId"];
                 curTaskInfo.exp = tempJdItem["exp"].ToString();

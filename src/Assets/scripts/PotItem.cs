@@ -188,8 +188,7 @@ public class PotItem : MonoBehaviour {
 		// 剩余时间
 		leftGrowTime = jdItem["leftGrowTime"].ToString();
 		// 是否成长完毕
-		int tempInt = (int)jdItem["f"];
-		isGrowFinish = tempInt == 1 ? true : false;
+		isGrowFinish = (int)jdItem["f"] == 1 ? true : false;
 		// 成长达到成熟状态
 		if(isGrowFinish){
 			// 贴图开启
@@ -204,7 +203,7 @@ public class PotItem : MonoBehaviour {
 			data = Config.GetString(potId);
 			jdItem = JsonMapper.ToObject<JsonData>(data);
 			needWater = jdItem["water"].ToString();
-			mPotType = (PotType)(byte)(int)jdItem["type"];
+			mPotType = (PotType)(int)jdItem["type"];
 			isNeedWater = (int)jdItem["isWater"] == 0 ? true : false;
 			// 花盆
 			mPotSprite.spriteName = potId;
@@ -243,7 +242,7 @@ public class PotItem : MonoBehaviour {
 				data = Config.GetString(potId);
 				jdItem = JsonMapper.ToObject<JsonData>(data);
 				needWater = jdItem["water"].ToString();
-				mPotType = (PotType)(byte)(int)jdItem["type"];
+				mPotType = (PotType)(int)jdItem["type"];
 				isNeedWater = (int)jdItem["isWater"] == 0 ? true : false;
 				// 花盆
 				if(!mPotSprite.gameObject.activeSelf){
@@ -484,7 +483,7 @@ public class PotItem : MonoBehaviour {
 		jdItem = JsonMapper.ToObject<JsonData>(data);
 		// 获取可以获得的物品数量
 		int tempCount = (int)jdItem["gets"];
-		WeedType tempWeedType = (WeedType)(byte)(int)jdItem["type"];
+		WeedType tempWeedType = (WeedType)(int)jdItem["type"];
 		Managers.Self.SetWeed(tempWeedType, tempCount);
 		// 种子ID重置
 		seedId = "None";
@@ -515,7 +514,7 @@ public class PotItem : MonoBehaviour {
 				// 获取花盆配置信息
 				data = Config.GetString(potId);
 				jdItem = JsonMapper.ToObject<JsonData>(data);
-				mPotType = (PotType)(byte)(int)jdItem["type"];
+				mPotType = (PotType)(int)jdItem["type"];
 				// 收获动画
 				Effect_Anim tempEffect_Anim = ObjectManagers.GetSingleEffect("Effect_Anim") as Effect_Anim;
 				if(mPotType == PotType.Container){
@@ -532,7 +531,7 @@ public class PotItem : MonoBehaviour {
 				if(mPotType == PotType.Container){
 					Effect_Anim_Collect tempEffect_Anim_Collect = ObjectManagers.GetSingleEffect("Effect_Anim_Collect") as Effect_Anim_Collect;
 					tempEffect_Anim_Collect.Init(this, effectParent, effect_Container_Point.localPosition);
-					tempEffect_Anim_Collect.Play((ClipName)(byte)Enum.Parse(typeof(ClipName), seedId+"_Collect"));
+					tempEffect_Anim_Collect.Play((ClipName)Enum.Parse(typeof(ClipName), seedId+"_Collect"));
 					if(mSeedSprite.gameObject.activeSelf){
 						mSeedSprite.gameObject.SetActive(false);
 					}
@@ -591,12 +590,12 @@ public class PotItem : MonoBehaviour {
 		}
 		// 四、水桶显示
 		else{
-			if(Managers.Self.CheckouWaterIsEnough()){
+			if(Managers.Self.CheckoutWaterIsEnough()){
 				SetWater(Managers.Self.UseWater(ref selectWaterId));
 				if(!isPlayWaterAnim){
 					Effect_Anim tempEffect_Anim = ObjectManagers.GetSingleEffect("Effect_Anim") as Effect_Anim;
 					tempEffect_Anim.Init(this, effectParent, effect_Water_Point.localPosition);
-					tempEffect_Anim.Play((ClipName)(byte)Enum.Parse(typeof(ClipName), selectWaterId));
+					tempEffect_Anim.Play((ClipName)Enum.Parse(typeof(ClipName), selectWaterId));
 					StartCoroutine(DelayOpenPlayWaterAnim(tempEffect_Anim.Duration));
 				}
 			}
@@ -651,7 +650,7 @@ public class PotItem : MonoBehaviour {
 		data = Config.GetString(potId);
 		jdItem = JsonMapper.ToObject<JsonData>(data);
 		needWater = jdItem["water"].ToString();
-		mPotType = (PotType)(byte)(int)jdItem["type"];
+		mPotType = (PotType)(int)jdItem["type"];
 		isNeedWater = (int)jdItem["isWater"] == 0 ? true : false;
 		// 花盆
 		if(!mPotSprite.gameObject.activeSelf){
@@ -737,7 +736,7 @@ public class PotItem : MonoBehaviour {
 		// 放置种子动画
 		Effect_Anim tempEffect_Anim = ObjectManagers.GetSingleEffect("Effect_Anim") as Effect_Anim;
 		tempEffect_Anim.Init(this, effectParent, effect_Seed_Point.localPosition);
-		tempEffect_Anim.Play((ClipName)(byte)Enum.Parse(typeof(ClipName), seedId));
+		tempEffect_Anim.Play((ClipName)Enum.Parse(typeof(ClipName), seedId));
 		// 任务执行
 		Managers.Self.TaskTrace(TastType.Plant, seedId);
 		// 音效
@@ -755,7 +754,7 @@ public class PotItem : MonoBehaviour {
 		// 施肥动画
 		Effect_Anim tempEffect_Anim = ObjectManagers.GetSingleEffect("Effect_Anim") as Effect_Anim;
 		tempEffect_Anim.Init(this, effectParent, effect_Ferts_Point.localPosition);	// 效果点
-		tempEffect_Anim.Play((ClipName)(byte)Enum.Parse(typeof(ClipName), fertId));		// 播放
+		tempEffect_Anim.Play((ClipName)Enum.Parse(typeof(ClipName), fertId));		// 播放
 		// 任务执行
 		Managers.Self.TaskTrace(TastType.Plant, fertId);
 		// 音效
