@@ -9,7 +9,7 @@ public class Effect_Note_0 : Effect
     public float height = 100;
 
     //播放动画
-    public void Play(string mode,int count)
+    public void Play(string sign,int count)
     {
         mTweenPosition.from = transform.localPosition;
         mTweenPosition.to = new Vector3(mTweenPosition.from.x, mTweenPosition.from.y + height, mTweenPosition.from.z);
@@ -17,7 +17,7 @@ public class Effect_Note_0 : Effect
 
         mToggle.Play(true);
 
-        label.text = mode + count.ToString() + " Cash";
+        label.text = sign + count.ToString() + " Cash";
 
         StartCoroutine(DelayRecycle(WJManagers.Self.duration_Effect_Note_0 + 0.05f));
     }

@@ -1,4 +1,4 @@
-// The game's own enums that the scripts use (values from their callers and the config data).
+// The game's own enums.
 
 public enum VisitHumanType
 {

@@ -322,11 +322,11 @@ public class WJManagers : MonoBehaviour
         return (min == 0 ? sec + "s" : min + "min");
     }
 
-    public float GetAnimDuration(ClipName ClipName)
+    public float GetAnimDuration(ClipName clipName)
     {
         for (int i = 0; i != allAnimClipInfoList.Count; i++)
         {
-            if (ClipName == allAnimClipInfoList[i].clipName)
+            if (clipName == allAnimClipInfoList[i].clipName)
             {
                 return allAnimClipInfoList[i].duration;
             }
@@ -344,7 +344,7 @@ public class WJManagers : MonoBehaviour
             case 1: hardValue = UnityEngine.Random.Range(1.2f, 1.5f); break;
             case 2: hardValue = UnityEngine.Random.Range(2f, 2.2f); break;
         }
-        if (getType == 4)
+        if (getType == (int)WeedType.Money)
         {
             return (int)((curLevel * 15 + curLevel / 3 * 50) * hardValue);
         }
@@ -356,8 +356,7 @@ public class WJManagers : MonoBehaviour
 
     public string GetSpecialName(string tempName)
     {
-        tempName = tempName.Replace(" ", "\n");
-        return tempName;
+        return tempName.Replace(" ", "\n");
     }
 
     //根据WeedType获取不同类型的名称
@@ -381,23 +380,23 @@ public class WJManagers : MonoBehaviour
 
     public string GetGetTypeName(int getType)
     {
-        if (getType == 0)
+        if (getType == (int)WeedType.Weed1)
         {
             return "weed";
         }
-        else if (getType == 1)
+        else if (getType == (int)WeedType.Weed2)
         {
             return "ice";
         }
-        else if (getType == 2)
+        else if (getType == (int)WeedType.Weed3)
         {
             return "opium";
         }
-        else if (getType == 3)
+        else if (getType == (int)WeedType.Weed4)
         {
             return "ecstasy";
         }
-        else if (getType == 4)
+        else if (getType == (int)WeedType.Money)
         {
             return "cash";
         }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using LitJson;
 
 public class Effect_Vinly_Drag : Effect
 {
@@ -6,10 +7,9 @@ public class Effect_Vinly_Drag : Effect
 
 	public void SetInfo(string id)
 	{
-		string jsonString = Config.GetString(id);
-		var jsonData = LitJson.JsonMapper.ToObject<LitJson.JsonData>(jsonString);
-		string dragIcon = (string)jsonData["dragIcon"];
-		mSprite.spriteName = dragIcon;
+		string data = Config.GetString(id);
+		JsonData jdItem = JsonMapper.ToObject<JsonData>(data);
+		mSprite.spriteName = (string)jdItem["dragIcon"];
 		mSprite.MakePixelPerfect();
 	}
 }

@@ -272,8 +272,7 @@ public class SellPanel : MonoBehaviour
     private void SetHeadIcon(string iconName)
     {
         Resources.UnloadUnusedAssets();
-        Texture headIcon = ObjectPools.Self.GetNeedTexture(iconName);
-        icon_Head.mainTexture = headIcon;
+        icon_Head.mainTexture = ObjectPools.Self.GetNeedTexture(iconName);
         icon_Head.MakePixelPerfect();
     }
 
@@ -408,11 +407,11 @@ public class SellPanel : MonoBehaviour
             GetOutSpecialVisit(curVisitInfo.mVisitHumanType);
         }
 
-        StartCoroutine(Button_Sell_GetOutAysnc(duration_GetOut));
+        StartCoroutine(Button_Sell_GetOut_Async(duration_GetOut));
         WJMusics.Self.Play(SoundId.sound_7);
     }
 
-    IEnumerator Button_Sell_GetOutAysnc(float duration)
+    IEnumerator Button_Sell_GetOut_Async(float duration)
     {
         Managers.Self.DelayOpenUITouch(duration);
 
@@ -671,10 +670,10 @@ public class SellPanel : MonoBehaviour
         Managers.Self.AddExp(int.Parse(getTotalExp));
         Managers.Self.ClearAllOfTheWeeds();
 
-        Effect_UI_Sell_Alien tempEffect_UI_Sell = ObjectManagers.GetSingleEffect("Effect_UI_Sell_Alien") as Effect_UI_Sell_Alien;
-        tempEffect_UI_Sell.Init(null, effectParentTrans, effectPoint.localPosition);
-        tempEffect_UI_Sell.SetInfo("+" + getTotalExp, sellCountStr);
-        tempEffect_UI_Sell.Play(WJManagers.Self.duration_Effect_UI_Sell);
+        Effect_UI_Sell_Alien tempEffect_UI_Sell_Alien = ObjectManagers.GetSingleEffect("Effect_UI_Sell_Alien") as Effect_UI_Sell_Alien;
+        tempEffect_UI_Sell_Alien.Init(null, effectParentTrans, effectPoint.localPosition);
+        tempEffect_UI_Sell_Alien.SetInfo("+" + getTotalExp, sellCountStr);
+        tempEffect_UI_Sell_Alien.Play(WJManagers.Self.duration_Effect_UI_Sell);
 
         Managers.Self.SetSpecialVisitState(VisitHumanType.Alien, false);
         Managers.Self.DelayOpenUITouch(WJManagers.Self.duration_Effect_UI_Sell + 0.05f);
@@ -843,8 +842,8 @@ public class SellPanel : MonoBehaviour
         level_Progress.fillAmount = _curExp * 1.0f / _upgradeExp;
 
         data = Config.GetString(buyId_Alien);
-        JsonData _JsonData = JsonMapper.ToObject<JsonData>(data);
-        label_BuyInfo_Alien.text = "ENGAGE WARP\n( $" + _JsonData["price"] + " )";
+        JsonData _jdItem = JsonMapper.ToObject<JsonData>(data);
+        label_BuyInfo_Alien.text = "ENGAGE WARP\n( $" + _jdItem["price"] + " )";
 
         if (!alienWindow.activeSelf)
         {
@@ -892,10 +891,6 @@ public class SellPanel : MonoBehaviour
         if (!button_Sell_Smoke_One.activeSelf)
         {
             button_Sell_Smoke_One.SetActive(true);
-        }
-        if (!button_Sell_GetOut.activeSelf)
-        {
-            button_Sell_GetOut.SetActive(true);
         }
         if (!button_Sell_GetOut.activeSelf)
         {
