@@ -1,4 +1,4 @@
-// Job 20: the tweens on objects placed as a scene places them, forward and back. At 8 fps every step is exact;
+// The tweens on objects placed as a scene places them, forward and back. At 8 fps every step is exact;
 // values worked out from each tween's code (easing at half time: Up = 1 - cos(pi/4), Down = sin(pi/4)).
 using UnityEngine;
 using Xunit;
