@@ -1,4 +1,4 @@
-// The host's commands (DESIGN.md "The host"): what NGUI, the touch screen, the OS and the plug-ins would hand the game.
+// The host's commands: what NGUI, the touch screen, the OS and the plug-ins would hand the game.
 using System;
 using System.Globalization;
 using System.IO;

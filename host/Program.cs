@@ -1,4 +1,4 @@
-// The start: plays Unity's part (DESIGN.md "The host"). Builds scene First, runs the frame loop and reads typed commands.
+// The start: plays Unity's part. Builds scene First, runs the frame loop and reads typed commands.
 using System;
 
 public static class Program
